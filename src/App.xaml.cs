@@ -86,8 +86,7 @@ namespace Notatki
 
         /// <summary>
         /// Restores clips saved by Application_Deactivated from the "temp" folder, one NagranieInfo
-        /// per file. With no folder nothing changes; with an empty folder ListaNagran becomes an
-        /// empty list and Deaktywacja is still set.
+        /// per file. With no folder, or no files in it, nothing changes.
         /// </summary>
         private void Application_Activated(object sender, ActivatedEventArgs e)
         {
@@ -98,7 +97,7 @@ namespace Notatki
                 {
                     //W temp sa pliki z nagraniami
                     string[] pliki = isf.GetFileNames("temp\\");
-                    if (pliki.Length < 0)
+                    if (pliki.Length == 0)
                     {
                         return;
                     }
@@ -222,7 +221,7 @@ namespace Notatki
                             if (property.Name == "Nagranie")
                             {
                                 MemoryStream ms = (MemoryStream)x;
-                                writer.Write(ms.GetBuffer());
+                                writer.Write(ms.ToArray());
                             }
 
                         }
