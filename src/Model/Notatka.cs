@@ -154,11 +154,11 @@ namespace Notatki.Model
 
             int i = 0;
 
-            // With a leading '#', element 0 is empty and element 1 is added whole, without being
-            // cut at a space.
+            // With a leading '#', element 0 is empty and element 1 is the first tag, cut at a space
+            // like the others.
             if ( _tresc.StartsWith( "#" ) )
             {
-                Tag.Add( tags[1] );
+                Tag.Add( tags[1].Split( new Char[] { ' ' } )[0] );
                 i = 2;
             }
             else

@@ -247,8 +247,8 @@ namespace Notatki.ViewModel
         }
 
         /// <summary>
-        /// Loads recorded audio from isolated storage; names, size and duration are left unset on
-        /// the loaded items.
+        /// Loads recorded audio from isolated storage, each under the name it was saved with, so
+        /// saving again keeps its path; size and duration are left unset on the loaded items.
         /// </summary>
         public void ZaladujNagrania( List<String> _nagraniaAudio ) 
         {
@@ -262,6 +262,8 @@ namespace Notatki.ViewModel
                     foreach ( String s in _nagraniaAudio )
                     {
                         nagranieInfo = new NagranieInfo();
+                        // "nagrania\\a.wav" gives "a", as ZapiszNagrania builds the path.
+                        nagranieInfo.Nazwa = s.Substring( 9, s.Length - 9 - 4 );
                         using ( IsolatedStorageFileStream isoStream = iso.OpenFile( s, System.IO.FileMode.Open, System.IO.FileAccess.Read ) )
                         {
                             byte[] b = new byte[isoStream.Length];

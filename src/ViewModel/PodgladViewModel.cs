@@ -137,11 +137,8 @@ namespace Notatki.ViewModel
             {
                 ZaladujZdjecia(Notatka.ZdjeciaZApadatu);
             }
-            // Nagrania
-            if (Notatka.NagraniaAudio.Count > 0)
-            {
-                ZaladujNagrania(Notatka.NagraniaAudio);
-            }
+            // Nagrania; loaded even when there are none, so a deleted last recording leaves the list
+            ZaladujNagrania(Notatka.NagraniaAudio);
 
         }
         /// <summary>

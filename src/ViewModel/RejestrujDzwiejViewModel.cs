@@ -35,8 +35,6 @@ namespace Notatki.ViewModel
             dt.Start();
 
 
-            microphone.BufferReady += new EventHandler<EventArgs>(microphone_BufferReady);
-
             // Informacje o pamieci urzadzenia
             using (IsolatedStorageFile iso = IsolatedStorageFile.GetUserStoreForApplication())
             {
@@ -76,8 +74,8 @@ namespace Notatki.ViewModel
 
         void microphone_BufferReady( object sender, EventArgs e )
         {
-            // The buffer is sized in Nagraj, so this handler relies on Nagraj having run before
-            // the microphone starts.
+            // Subscribed by Nagraj once the buffer is sized, and unsubscribed by Stop, so only the
+            // recording view model takes the microphone's buffers.
             microphone.GetData( buffer );                        
             stream.Write( buffer, 0, buffer.Length );
 
@@ -99,6 +97,7 @@ namespace Notatki.ViewModel
             buffer = new byte[microphone.GetSampleSizeInBytes( microphone.BufferDuration )];
             // Truncates the stream so a new recording starts empty.
             stream.SetLength( 0 );
+            microphone.BufferReady += new EventHandler<EventArgs>( microphone_BufferReady );
             microphone.Start();          
         }
 
@@ -109,6 +108,7 @@ namespace Notatki.ViewModel
             if ( microphone.State == MicrophoneState.Started )
             {
                 microphone.Stop();
+                microphone.BufferReady -= new EventHandler<EventArgs>( microphone_BufferReady );
 
                 NagranieInfo nagranie = new NagranieInfo();
                 // Size and duration come from the last BufferReady, so audio captured after that

@@ -8,19 +8,6 @@ namespace Notatki.Tests
 {
     public class AppTests : TestBazowy
     {
-        /// <summary>A clip written buffer by buffer, as the recorder writes it.</summary>
-        private static NagranieInfo Klip(string nazwa, int bufory)
-        {
-            MemoryStream stream = new MemoryStream();
-            for (int i = 0; i < bufory; i++)
-            {
-                byte[] buffer = new byte[32000];
-                for (int j = 0; j < buffer.Length; j++) buffer[j] = (byte)(j + i + 1);
-                stream.Write(buffer, 0, buffer.Length);
-            }
-            return new NagranieInfo { Nazwa = nazwa, Wielkosc = bufory * 31 + " KB", CzasTrwania = "00:0" + bufory, Nagranie = stream };
-        }
-
         [Fact]
         public void NagraniaWracajaPoDeaktywacji()
         {
