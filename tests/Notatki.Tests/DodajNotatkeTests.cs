@@ -1,5 +1,7 @@
 using System.IO;
-using System.IO.IsolatedStorage;
+using System.Linq;
+using Microsoft.Phone.Tasks;
+using Microsoft.Xna.Framework.Media;
 using Notatki.Model;
 using Notatki.ViewModel;
 using Xunit;
@@ -29,8 +31,24 @@ namespace Notatki.Tests
             using (var iso = Magazyn())
             {
                 Assert.Equal(new[] { notatka.Nazwa + ".xml" }, iso.GetFileNames("notatki\\"));
-                Assert.Equal(Klip("bb").Nagranie.ToArray(), File.ReadAllBytes(Path.Combine(IsolatedStorageFile.Folder, "nagrania", "bb.wav")));
+                Assert.Equal(Klip("bb").Nagranie.ToArray(), Plik("nagrania\\bb.wav"));
             }
+        }
+
+        [Fact]
+        public void ZdjecieZAparatuWedlugUstawienia()
+        {
+            new MainPageViewModel().SprawdzUstawienia();
+            CameraCaptureTask.NextPhoto = new MemoryStream(Jpeg);
+            Notatka wMagazynie = NowaNotatka("w magazynie");
+            new UstawieniaViewModel().UstawPrzechowywanie("Galeria");
+            CameraCaptureTask.NextPhoto = new MemoryStream(Jpeg);
+            Notatka wGalerii = NowaNotatka("w galerii");
+
+            string sciezka = wMagazynie.ZdjeciaZApadatu.Single();
+            Assert.StartsWith("zdjecia\\", sciezka);
+            Assert.Equal(Jpeg, Plik(sciezka));
+            Assert.Equal(new MediaLibrary().Pictures.Single().Name, wGalerii.ZdjeciaZApadatu.Single());
         }
     }
 }

@@ -1,4 +1,6 @@
-using Notatki.Model;
+using System.IO;
+using System.Linq;
+using Microsoft.Phone.Tasks;
 using Notatki.ViewModel;
 using Xunit;
 
@@ -6,6 +8,25 @@ namespace Notatki.Tests
 {
     public class PodgladTests : TestBazowy
     {
+        [Fact]
+        public void PodgladWypelniaTrescZdjeciaINagrania()
+        {
+            new MainPageViewModel().SprawdzUstawienia();
+            CameraCaptureTask.NextPhoto = new MemoryStream(Jpeg);
+            PodgladViewModel podglad = new PodgladViewModel();
+            podglad.Notatka = NowaNotatka("", Klip("a"));
+
+            podglad.Wypelnij();
+            Assert.Equal("Brak treści", podglad.Tresc);
+            podglad.Notatka.Tresc = "tekst";
+            podglad.Wypelnij();
+
+            Assert.Equal("tekst", podglad.Tresc);
+            Assert.Single(podglad.Zdjecia);
+            Assert.Equal("a.wav", podglad.Nagrania.Single().Nazwa);
+            Assert.Equal(Klip("a").Nagranie.ToArray(), podglad.Nagrania[0].Nagranie.ToArray());
+        }
+
         [Fact]
         public void UsuniecieOstatniegoNagraniaCzysciListe()
         {

@@ -4,6 +4,7 @@ using System.IO;
 using System.IO.IsolatedStorage;
 using System.Linq;
 using System.Threading;
+using Microsoft.Phone.Tasks;
 using Microsoft.Xna.Framework.Media;
 using Notatki.Model;
 using Notatki.ViewModel;
@@ -31,10 +32,14 @@ namespace Notatki.Tests
             App.ListaNagran = null;
             App.Obrazek = null;
             App.Deaktywacja = false;
+            CameraCaptureTask.NextPhoto = null;
             new App();
         }
 
         private static string ostatniZapis;
+
+        /// <summary>A photo's bytes; the stand-in keeps them as they are.</summary>
+        protected static readonly byte[] Jpeg = { 0xFF, 0xD8, 1, 2, 3, 0xFF, 0xD9 };
 
         protected static IsolatedStorageFile Magazyn()
         {
@@ -55,18 +60,26 @@ namespace Notatki.Tests
         }
 
         /// <summary>
-        /// Saves a new note as DodajNotatke does and returns it as MainPage loads it. A note's file
-        /// is named by the second it was made in, so a second note waits for the next second.
+        /// Saves a new note as DodajNotatke does, with the camera's photo when one is put in place,
+        /// and returns it as MainPage loads it. A note's file is named by the second it was made
+        /// in, so a second note waits for the next second.
         /// </summary>
         protected static Notatka NowaNotatka(string tresc, params NagranieInfo[] nagrania)
         {
             while (DateTime.Now.ToString() == ostatniZapis) Thread.Sleep(20);
             DodajNotatkeViewModel dodaj = new DodajNotatkeViewModel();
             dodaj.TrescNotatki = tresc;
+            if (CameraCaptureTask.NextPhoto != null) dodaj.UruchomAparat();
             if (nagrania.Length > 0) dodaj.Nagrania = nagrania.ToList();
             dodaj.ZapiszNotatke();
             ostatniZapis = DateTime.Now.ToString();
             return Notatki().Single(n => n.Tresc == tresc);
+        }
+
+        /// <summary>The bytes of a file in the store.</summary>
+        protected static byte[] Plik(string sciezka)
+        {
+            return File.ReadAllBytes(Path.Combine(IsolatedStorageFile.Folder, sciezka.Replace('\\', '/')));
         }
 
         /// <summary>The stored notes, as MainPage loads them.</summary>
