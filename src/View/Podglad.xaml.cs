@@ -79,6 +79,9 @@ namespace Notatki.View
         private void Usun(object sender, MouseButtonEventArgs e)
         {
             _podglad.UsunZdjecie(ImageList.SelectedItem as System.Windows.Media.ImageSource);
+            // Rebound like the recordings list, so the removed photo leaves the screen.
+            ImageList.ItemsSource = null;
+            ImageList.ItemsSource = _podglad.Zdjecia;
         }
 
         private void ImageList_MouseLeftButtonUp(object sender, MouseButtonEventArgs e)

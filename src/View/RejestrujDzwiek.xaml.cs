@@ -58,7 +58,7 @@ namespace Notatki.View
                 _rejestrator.Stop();
                 nagrywa = false;
                 tbNagrajZatrzymaj.Foreground = new SolidColorBrush(Colors.White);
-                tbNagrajZatrzymaj.Text = "Nagrwyaj";
+                tbNagrajZatrzymaj.Text = "Nagrywaj";
                 // Cleared first so the list rebuilds when ListaNagran is the same instance.
                 lbNagrania.ItemsSource = null;
                 lbNagrania.ItemsSource = _rejestrator.ListaNagran;

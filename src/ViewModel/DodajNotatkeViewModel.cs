@@ -64,6 +64,7 @@ namespace Notatki.ViewModel
         private bool _trybEdycji = false;
         private DateTime _dataUtworzenia;
         private ImageSource _imgZdjecia;
+        private ImageSource _imgNagrania;
 
         public string IloscNagran
         {
@@ -117,9 +118,21 @@ namespace Notatki.ViewModel
         public ImageSource ImgZdjecia
         {
             get { return _imgZdjecia; }
-            set { _imgZdjecia = value; }
+            set
+            {
+                _imgZdjecia = value;
+                NotifyPropertyChanged("ImgZdjecia");
+            }
         }
-        public ImageSource ImgNagrania { get; set; }
+        public ImageSource ImgNagrania
+        {
+            get { return _imgNagrania; }
+            set
+            {
+                _imgNagrania = value;
+                NotifyPropertyChanged("ImgNagrania");
+            }
+        }
 
         /// <summary>
         /// The argument 1 refreshes the photo icon and count, 2 the recordings icon and count;

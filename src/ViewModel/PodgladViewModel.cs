@@ -289,12 +289,30 @@ namespace Notatki.ViewModel
             }
         }
 
+        /// <summary>
+        /// Removes the photo from the note as UsunNagranie removes a recording: its path (at the
+        /// image's position in Zdjecia) leaves the list, a file in isolated storage is deleted (a
+        /// gallery picture stays in the gallery) and the note is saved.
+        /// </summary>
         internal void UsunZdjecie(ImageSource imageSource)
         {
-            // Only the displayed image is removed; the note's stored path list and the file on
-            // disk are not changed here.
-            Zdjecia.Remove(imageSource);
-
+            int indeks = Zdjecia.IndexOf(imageSource);
+            // With no photo selected nothing is removed.
+            if (indeks < 0)
+            {
+                return;
+            }
+            string sciezka = Notatka.ZdjeciaZApadatu[indeks];
+            Zdjecia.RemoveAt(indeks);
+            Notatka.ZdjeciaZApadatu.RemoveAt(indeks);
+            using (IsolatedStorageFile isoFile = IsolatedStorageFile.GetUserStoreForApplication())
+            {
+                if (isoFile.FileExists(sciezka))
+                {
+                    isoFile.DeleteFile(sciezka);
+                }
+            }
+            ZapiszNotatke();
         }
     }
 }

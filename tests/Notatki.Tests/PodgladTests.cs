@@ -28,6 +28,23 @@ namespace Notatki.Tests
         }
 
         [Fact]
+        public void UsuniecieZdjeciaUsuwaJeZNotatki()
+        {
+            new MainPageViewModel().SprawdzUstawienia();
+            CameraCaptureTask.NextPhoto = new MemoryStream(Jpeg);
+            PodgladViewModel podglad = new PodgladViewModel();
+            podglad.Notatka = NowaNotatka("ze zdjęciem");
+            podglad.Wypelnij();
+            string sciezka = podglad.Notatka.ZdjeciaZApadatu[0];
+
+            podglad.UsunZdjecie(podglad.Zdjecia[0]);
+
+            Assert.Empty(podglad.Zdjecia);
+            Assert.Empty(Notatki()[0].ZdjeciaZApadatu);
+            using (var iso = Magazyn()) Assert.False(iso.FileExists(sciezka));
+        }
+
+        [Fact]
         public void UsuniecieOstatniegoNagraniaCzysciListe()
         {
             // As Podglad.OnNavigatedTo, then the delete image's handler.
