@@ -39,8 +39,8 @@ namespace System.Windows.Media.Imaging
     public class BitmapImage : BitmapSource
     {
         public BitmapImage() { }
-        public BitmapImage(Uri uriSource) { UriSource = uriSource; }
-        public Uri UriSource { get; set; }
+        /// <summary>The app's own images are resources of the phone build; none is read here.</summary>
+        public BitmapImage(Uri uriSource) { }
     }
 
     public class WriteableBitmap : BitmapSource
