@@ -20,6 +20,15 @@ namespace Notatki.Tests
             return glowna;
         }
 
+        /// <summary>One saved note, held on MainPage as its context menu selects it.</summary>
+        private static MainPageViewModel GlownaZWybranaNotatka()
+        {
+            NowaNotatka("notatka");
+            MainPageViewModel glowna = Glowna();
+            glowna.AktualnieWybranaNotatka = glowna.ListaNotatek.Single();
+            return glowna;
+        }
+
         [Fact]
         public void DodanaNotatkaJestNaLiscie()
         {
@@ -90,9 +99,7 @@ namespace Notatki.Tests
         [Fact]
         public void NagraniaDolaczoneDoWybranejNotatki()
         {
-            NowaNotatka("notatka");
-            MainPageViewModel glowna = Glowna();
-            glowna.AktualnieWybranaNotatka = glowna.ListaNotatek.Single();
+            MainPageViewModel glowna = GlownaZWybranaNotatka();
             // As MainPage.OnNavigatedTo on the way back from the recorder.
             App.ListaNagran = new List<NagranieInfo> { Klip("a"), Klip("bb") };
 
@@ -105,9 +112,7 @@ namespace Notatki.Tests
         [Fact]
         public void ZdjecieZAparatuWedlugUstawienia()
         {
-            NowaNotatka("notatka");
-            MainPageViewModel glowna = Glowna();
-            glowna.AktualnieWybranaNotatka = glowna.ListaNotatek.Single();
+            MainPageViewModel glowna = GlownaZWybranaNotatka();
 
             // As MainPage.kamera_Completed, once for each setting.
             glowna.AktualizujNotatke(new PojedynczeZdjecie { Zdjecie = new MemoryStream(Jpeg), Nazwa = "a.jpg", Zrudlo = "Aparat" });
@@ -127,9 +132,7 @@ namespace Notatki.Tests
             biblioteka.SavePicture("a.jpg", new MemoryStream(Jpeg));
             biblioteka.SavePicture("b.jpg", new MemoryStream(Jpeg));
             Assert.Equal(2, new WybierzZGaleriViewModel().Zdjecia.Count);
-            NowaNotatka("notatka");
-            MainPageViewModel glowna = Glowna();
-            glowna.AktualnieWybranaNotatka = glowna.ListaNotatek.Single();
+            MainPageViewModel glowna = GlownaZWybranaNotatka();
 
             // As WybierzZGaleri.btnWybierz_Click with the second picture, then MainPage.OnNavigatedTo.
             Picture wybrane = biblioteka.Pictures[1];
