@@ -68,6 +68,9 @@ namespace Notatki.View
         /// <param name="e"></param>
         private void ApplicationBarIconButton_Dodaj(object sender, EventArgs e)
         {
+            // A new note is started, so a note selected or edited earlier is not opened for
+            // editing.
+            App.Notatka = null;
             NavigationService.Navigate(new Uri("/View/DodajNotatke.xaml", UriKind.RelativeOrAbsolute));
         }
 

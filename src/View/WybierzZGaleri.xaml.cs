@@ -28,6 +28,12 @@ namespace Notatki.View
             // Thumbnails come from the view model; their order must match media.Pictures, since
             // the selected index is used on it directly.
             ImageList.ItemsSource = _wybur.Zdjecia;
+            // The picture shown at first is loaded as Left and Right load theirs, so it can be
+            // picked at once.
+            if (_wybur.Zdjecia.Count > 0)
+            {
+                Powiekszenie();
+            }
          }
         /// <summary>
         /// Pobranie z Media library referencji do zdjęcia
