@@ -106,7 +106,7 @@ namespace Microsoft.Xna.Framework.Media
         IEnumerator IEnumerable.GetEnumerator() { return GetEnumerator(); }
     }
 
-    public sealed class MediaLibrary
+    public sealed class MediaLibrary : IDisposable
     {
         /// <summary>The folder on disk that holds the phone's pictures.</summary>
         public static string Folder { get; } = Path.Combine(AppContext.BaseDirectory, "MediaLibrary");
@@ -128,5 +128,7 @@ namespace Microsoft.Xna.Framework.Media
             using (FileStream zapis = File.Create(plik)) source.CopyTo(zapis);
             return new Picture(plik);
         }
+
+        public void Dispose() { }
     }
 }

@@ -116,7 +116,7 @@ namespace Notatki.Model
             WriteableBitmap wbmp = null;
             // Same rule as in loading: the "zdjecia" prefix means isolated storage, otherwise a
             // gallery name.
-            if ( scierzka.Substring( 0, 7 ) == "zdjecia" )
+            if ( scierzka.StartsWith( "zdjecia", StringComparison.Ordinal ) )
             {
                 using ( IsolatedStorageFile iso = IsolatedStorageFile.GetUserStoreForApplication() )
                 {
@@ -128,14 +128,18 @@ namespace Notatki.Model
             }
             else
             {
-                MediaLibrary _mediaLibrary = new MediaLibrary();
-
-                foreach ( Picture _zdjecie in _mediaLibrary.Pictures )
+                using ( MediaLibrary _mediaLibrary = new MediaLibrary() )
                 {
-                    if ( scierzka == _zdjecie.Name )
+                    foreach ( Picture _zdjecie in _mediaLibrary.Pictures )
                     {
-                        wbmp = Microsoft.Phone.PictureDecoder.DecodeJpeg( _zdjecie.GetImage() );
-                        break;
+                        if ( scierzka == _zdjecie.Name )
+                        {
+                            using ( Stream obraz = _zdjecie.GetImage() )
+                            {
+                                wbmp = Microsoft.Phone.PictureDecoder.DecodeJpeg( obraz );
+                            }
+                            break;
+                        }
                     }
                 }
 

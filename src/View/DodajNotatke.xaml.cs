@@ -87,7 +87,8 @@ namespace Notatki.View
         {
             _dodajNotatke.DataUtworzenia = _notatka.DataUtworzenia;
             _dodajNotatke.TrescNotatki = _notatka.Tresc;
-            // Setting Text raises TextChanged, which marks the note as changed.
+            // Setting Text raises TextChanged; the text equals TrescNotatki, so the note is not
+            // marked as changed.
             tbNotatka.Text = _notatka.Tresc;
             _dodajNotatke.ZaladujZdjecia(_notatka.ZdjeciaZApadatu);
             _dodajNotatke.ZaladujNagrania(_notatka.NagraniaAudio);
@@ -118,7 +119,8 @@ namespace Notatki.View
         /// <param name="e"></param>
         private void tbNotatka_TextChanged(object sender, TextChangedEventArgs e)
         {
-            zmiany = true;
+            // Only a text that differs from the view model's is a change.
+            if (tbNotatka.Text != _dodajNotatke.TrescNotatki) zmiany = true;
             // Every edit is copied to the view model so ZapiszNotatke saves the current text.
             _dodajNotatke.TrescNotatki = tbNotatka.Text;
         }

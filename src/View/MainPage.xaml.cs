@@ -18,9 +18,13 @@ namespace Notatki.View
     {
         // Konstruktor
         private MainPageViewModel _mainPage = new MainPageViewModel();                 
+        // Subscribed in the constructor, so a photo taken while the app was suspended still
+        // reaches kamera_Completed when the page is created again.
+        private CameraCaptureTask camera = new CameraCaptureTask();
         public MainPage()
         {
             InitializeComponent();                        
+            camera.Completed += new EventHandler<PhotoResult>(kamera_Completed);
         }
 
         /// <summary>
@@ -131,6 +135,8 @@ namespace Notatki.View
             // other pages appear here.
             _mainPage.WczytajNotatki();
             lbPodgladNotatek.ItemsSource = _mainPage.ListaNotatek;
+            // The full list is shown, so the tag filter's panel is hidden.
+            spFiltrowaniePoTagu.Visibility = System.Windows.Visibility.Collapsed;
             // The tag list is rebound only when tags exist; with no tags the previous tag source
             // stays in place.
             if (_mainPage.ListaTagow.Count > 0)
@@ -294,8 +300,6 @@ namespace Notatki.View
         /// <param name="e"></param>
         private void miAparat_Click(object sender, RoutedEventArgs e)
         {
-            CameraCaptureTask camera = new CameraCaptureTask();
-            camera.Completed += new EventHandler<PhotoResult>(kamera_Completed);
             camera.Show();
         }
 

@@ -50,8 +50,11 @@ namespace Notatki.View
             // The preview below opens its own GetImage stream, so the stream kept in Obrazek is
             // not shared with the bitmap.
             _wybur.Nazwa = media.Pictures[ImageList.SelectedItemIndex].Name;
-            //załadowanie BitmapImage
-            bImg.SetSource(media.Pictures[ImageList.SelectedItemIndex].GetImage());
+            //załadowanie BitmapImage; its stream is closed once the bitmap is set
+            using (var podglad = media.Pictures[ImageList.SelectedItemIndex].GetImage())
+            {
+                bImg.SetSource(podglad);
+            }
             //wyświetlenie podglądu
             imgPodglad.Source = bImg;
         }

@@ -217,8 +217,7 @@ namespace Notatki.ViewModel
                 foreach ( String s in scierzka )
                 {
                     pojedynczeZdjecie = new PojedynczeZdjecie();
-                    // Substring(0, 7) throws for paths shorter than seven characters.
-                    if ( s.Substring( 0, 7 ) == "zdjecia" )
+                    if ( s.StartsWith( "zdjecia", StringComparison.Ordinal ) )
                     {
                         using ( IsolatedStorageFile iso = IsolatedStorageFile.GetUserStoreForApplication() )
                         {
@@ -238,8 +237,8 @@ namespace Notatki.ViewModel
                     {
                         MediaLibrary _mediaLibrary = new MediaLibrary();
 
-                        // When no gallery picture has this name the photo is still added, with no
-                        // stream.
+                        // When no gallery picture has this name the photo has no stream and is not
+                        // added.
                         foreach ( Picture p in _mediaLibrary.Pictures )
                         {
                             if ( s == p.Name )
@@ -252,7 +251,7 @@ namespace Notatki.ViewModel
                         }
                     }
                     // Assigning adds the photo and refreshes the icon on every iteration.
-                    DodjaZdjecie = pojedynczeZdjecie;
+                    if ( pojedynczeZdjecie.Zdjecie != null ) DodjaZdjecie = pojedynczeZdjecie;
                 }
 
                 UaktywnijIkony( 1 );
@@ -292,10 +291,19 @@ namespace Notatki.ViewModel
             }
         }
 
+        private CameraCaptureTask camera = new CameraCaptureTask();
+
+        /// <summary>
+        /// The camera is subscribed here, as DodajNotatke creates its view model with the page, so a
+        /// photo taken while the app was suspended still reaches kamera_Completed.
+        /// </summary>
+        public DodajNotatkeViewModel()
+        {
+            camera.Completed += new EventHandler<PhotoResult>( kamera_Completed );
+        }
+
         public void UruchomAparat() 
         {
-            CameraCaptureTask camera = new CameraCaptureTask();
-            camera.Completed += new EventHandler<PhotoResult>( kamera_Completed );
             camera.Show();
         }
 
@@ -349,7 +357,7 @@ namespace Notatki.ViewModel
                         notatka.DataUtworzenia = DataUtworzenia;
                         // Nazwa is derived from DataUtworzenia, so it has to be set first.
                         sciezka = "notatki\\" + notatka.Nazwa + ".xml";
-                        iso.DeleteFile( sciezka );
+                        if ( iso.FileExists( sciezka ) ) iso.DeleteFile( sciezka );
                     }
                     else
                     {

@@ -181,11 +181,18 @@ namespace Notatki.ViewModel
                               using (IsolatedStorageFileStream isoStream = isoFile.OpenFile(nazwa, System.IO.FileMode.Open))
                               {
                                   XmlSerializer serializer = new XmlSerializer(typeof(Notatka));
-                                  // A file that fails to open or deserialize ends the loop; later
-                                  // files stay unloaded.
-                                  Notatka notatka = (Notatka)serializer.Deserialize(isoStream);
-                                  Notatka = notatka;
-                                  ListaTagow = notatka.Tag;
+                                  // A file that fails to deserialize is reported and skipped; the
+                                  // later files are still loaded.
+                                  try
+                                  {
+                                      Notatka notatka = (Notatka)serializer.Deserialize(isoStream);
+                                      Notatka = notatka;
+                                      ListaTagow = notatka.Tag;
+                                  }
+                                  catch (Exception ex)
+                                  {
+                                      MessageBox.Show(ex.Message);
+                                  }
 
                               }
                           }
@@ -219,9 +226,13 @@ namespace Notatki.ViewModel
               using (IsolatedStorageFile isoFile = IsolatedStorageFile.GetUserStoreForApplication())
               {
 
-                  // Must match the path UsunNotatke deletes.
+                  // Must match the path UsunNotatke deletes; a note with no file yet has nothing to
+                  // delete.
                   string nazwa = "notatki\\" + AktualnieWybranaNotatka.Nazwa + ".xml";
-                  isoFile.DeleteFile(nazwa);
+                  if (isoFile.FileExists(nazwa))
+                  {
+                      isoFile.DeleteFile(nazwa);
+                  }
                   using (IsolatedStorageFileStream isoStream = isoFile.CreateFile(nazwa))
                   {
                       XmlSerializer serializer = new XmlSerializer(typeof(Notatka));

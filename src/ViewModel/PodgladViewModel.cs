@@ -99,9 +99,7 @@ namespace Notatki.ViewModel
             set
             {
                 _nagrania.Add(value);
-                // The change is raised under the name "Nagranie", which differs from the Nagrania
-                // property.
-                NotifyPropertyChanged("Nagranie");
+                NotifyPropertyChanged("Nagrania");
             }
         }
 
@@ -193,26 +191,32 @@ namespace Notatki.ViewModel
                             zdjecie = PictureDecoder.DecodeJpeg(fileStream);
 
                             obrazek = zdjecie;
-                            DodajZdjecie = obrazek;
                         }
                     }
                 }
                 else
                 {
-                    MediaLibrary biblioteka = new MediaLibrary();
-                    // A library picture is found by its name and only the first match is used; if
-                    // no name matches, nothing is added.
-                    foreach (Microsoft.Xna.Framework.Media.Picture pic in biblioteka.Pictures)
+                    using (MediaLibrary biblioteka = new MediaLibrary())
                     {
-                        if (zrodlo == pic.Name)
+                        // A library picture is found by its name and only the first match is
+                        // used; if no name matches, the photo stays null.
+                        foreach (Microsoft.Xna.Framework.Media.Picture pic in biblioteka.Pictures)
                         {
-                            zdjecie = PictureDecoder.DecodeJpeg(pic.GetImage());
-                            obrazek = zdjecie;
-                            DodajZdjecie = obrazek;
-                            break;
+                            if (zrodlo == pic.Name)
+                            {
+                                using (Stream strumien = pic.GetImage())
+                                {
+                                    zdjecie = PictureDecoder.DecodeJpeg(strumien);
+                                }
+                                obrazek = zdjecie;
+                                break;
+                            }
                         }
                     }
                 }
+                // Added even when null, so each photo keeps the position of its path in the note,
+                // which UsunZdjecie relies on.
+                DodajZdjecie = obrazek;
             }
         }
         /// <summary>
@@ -270,8 +274,11 @@ namespace Notatki.ViewModel
                     // The file name comes from the note's name, so two notes with the same name
                     // share one file.
                     string sciezka = @"notatki\" + Notatka.Nazwa + ".xml";
-                    // usunięcie
-                    isoFile.DeleteFile(sciezka);
+                    // usunięcie, gdy plik już jest
+                    if (isoFile.FileExists(sciezka))
+                    {
+                        isoFile.DeleteFile(sciezka);
+                    }
                     using (IsolatedStorageFileStream fileStream = isoFile.CreateFile(sciezka))
                     {
                         XmlSerializer xms = new XmlSerializer(typeof(Model.Notatka));

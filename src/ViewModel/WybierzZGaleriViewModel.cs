@@ -49,7 +49,10 @@ namespace Notatki.ViewModel
             // of the gallery.
             foreach ( Picture _zdjecie in _lista )
             {
-                wbmp = Microsoft.Phone.PictureDecoder.DecodeJpeg( _zdjecie.GetImage() );
+                using ( Stream obraz = _zdjecie.GetImage() )
+                {
+                    wbmp = Microsoft.Phone.PictureDecoder.DecodeJpeg( obraz );
+                }
                 img = wbmp as ImageSource;
                 _listaZdjec.Add( img );
             }            

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using Microsoft.Phone.Tasks;
@@ -14,6 +15,9 @@ namespace Notatki.Tests
         public void EdycjaZachowujeDateJedenPlikINagrania()
         {
             Notatka notatka = NowaNotatka("stara", Klip("a"), Klip("bb"));
+            // A gallery picture with a short name, and one no longer in the gallery.
+            new MediaLibrary().SavePicture("a.jpg", new MemoryStream(Jpeg));
+            notatka.ZdjeciaZApadatu = new List<string> { "a.jpg", "brak.jpg" };
 
             // As DodajNotatke.OnNavigatedTo and PrzypiszDane open a note for editing.
             DodajNotatkeViewModel edycja = new DodajNotatkeViewModel();
@@ -21,6 +25,7 @@ namespace Notatki.Tests
             edycja.TrescNotatki = notatka.Tresc;
             edycja.ZaladujZdjecia(notatka.ZdjeciaZApadatu);
             edycja.ZaladujNagrania(notatka.NagraniaAudio);
+            Assert.Single(edycja.Miniaturki);
             edycja.TrybEdycji = true;
             edycja.TrescNotatki = "nowa #tag";
             edycja.ZapiszNotatke();
@@ -28,6 +33,7 @@ namespace Notatki.Tests
             Assert.Equal(notatka.DataUtworzenia, App.Notatka.DataUtworzenia);
             Assert.Equal("nowa #tag", App.Notatka.Tresc);
             Assert.Equal(new[] { "nagrania\\a.wav", "nagrania\\bb.wav" }, App.Notatka.NagraniaAudio);
+            Assert.Equal(new[] { "a.jpg" }, App.Notatka.ZdjeciaZApadatu);
             using (var iso = Magazyn())
             {
                 Assert.Equal(new[] { notatka.Nazwa + ".xml" }, iso.GetFileNames("notatki\\"));

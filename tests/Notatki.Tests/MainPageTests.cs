@@ -1,5 +1,7 @@
+using System;
 using System.Collections.Generic;
 using System.IO;
+using System.IO.IsolatedStorage;
 using System.Linq;
 using Microsoft.Phone.Tasks;
 using Microsoft.Xna.Framework.Media;
@@ -45,6 +47,8 @@ namespace Notatki.Tests
         {
             NowaNotatka("#dom #praca");
             NowaNotatka("#praca #sklep");
+            // A corrupt file, read first, leaves the other notes and their tags in the lists.
+            File.WriteAllText(Path.Combine(IsolatedStorageFile.Folder, "notatki", "0.xml"), "<Notatka>");
 
             MainPageViewModel glowna = Glowna();
 
@@ -141,6 +145,11 @@ namespace Notatki.Tests
 
             Assert.Equal(new[] { "b.jpg" }, glowna.ListaNotatek.Single().ZdjeciaZApadatu);
             using (var iso = Magazyn()) Assert.False(iso.DirectoryExists("zdjecia"));
+
+            // A note with no file yet is saved with its picture.
+            glowna.AktualnieWybranaNotatka = new Notatka { Tresc = "nowa", DataUtworzenia = new DateTime(2026, 1, 2, 3, 4, 5) };
+            glowna.AktualizujNotatke(App.Obrazek);
+            Assert.Equal(new[] { "b.jpg" }, glowna.ListaNotatek.Single(n => n.Tresc == "nowa").ZdjeciaZApadatu);
         }
     }
 }

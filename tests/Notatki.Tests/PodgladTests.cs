@@ -34,13 +34,15 @@ namespace Notatki.Tests
             CameraCaptureTask.NextPhoto = new MemoryStream(Jpeg);
             PodgladViewModel podglad = new PodgladViewModel();
             podglad.Notatka = NowaNotatka("ze zdjęciem");
-            podglad.Wypelnij();
             string sciezka = podglad.Notatka.ZdjeciaZApadatu[0];
+            // A picture no longer in the gallery stands before it.
+            podglad.Notatka.ZdjeciaZApadatu.Insert(0, "brak.jpg");
+            podglad.Wypelnij();
 
-            podglad.UsunZdjecie(podglad.Zdjecia[0]);
+            podglad.UsunZdjecie(podglad.Zdjecia[1]);
 
-            Assert.Empty(podglad.Zdjecia);
-            Assert.Empty(Notatki()[0].ZdjeciaZApadatu);
+            Assert.Null(podglad.Zdjecia.Single());
+            Assert.Equal(new[] { "brak.jpg" }, Notatki()[0].ZdjeciaZApadatu);
             using (var iso = Magazyn()) Assert.False(iso.FileExists(sciezka));
         }
 
