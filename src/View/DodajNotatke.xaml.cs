@@ -61,7 +61,7 @@ namespace Notatki.View
             // here again does not add it twice.
             if (App.Obrazek != null)
             {
-                _dodajNotatke.DodjaZdjecie = App.Obrazek;
+                _dodajNotatke.DodajZdjecie = App.Obrazek;
                 App.Obrazek = null;
             }
             if (App.ListaNagran != null)

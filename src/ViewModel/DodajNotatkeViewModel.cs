@@ -49,7 +49,7 @@ namespace Notatki.ViewModel
         /// Write-only property: each assignment adds one photo and refreshes the photo icon and
         /// count.
         /// </summary>
-        public PojedynczeZdjecie DodjaZdjecie
+        public PojedynczeZdjecie DodajZdjecie
         {
             set
             {
@@ -251,7 +251,7 @@ namespace Notatki.ViewModel
                         }
                     }
                     // Assigning adds the photo and refreshes the icon on every iteration.
-                    if ( pojedynczeZdjecie.Zdjecie != null ) DodjaZdjecie = pojedynczeZdjecie;
+                    if ( pojedynczeZdjecie.Zdjecie != null ) DodajZdjecie = pojedynczeZdjecie;
                 }
 
                 UaktywnijIkony( 1 );
@@ -322,7 +322,7 @@ namespace Notatki.ViewModel
                 pojedynczeZdjecie.Nazwa = pojedynczeZdjecie.Nazwa.Replace( ":", "." ) + ".jpg";
                 pojedynczeZdjecie.Zrudlo = "Aparat";
 
-                DodjaZdjecie = pojedynczeZdjecie;
+                DodajZdjecie = pojedynczeZdjecie;
             }
         }
 
