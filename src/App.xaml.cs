@@ -206,9 +206,9 @@ namespace Notatki
                          
                     // Files are named by list index: 0.dat, 1.dat and so on.
                     string path = "temp\\" + i + ".dat";
-                    using (var readStream = isf.CreateFile(path))
+                    using (var writeStream = isf.CreateFile(path))
                     {
-                        BinaryWriter writer = new BinaryWriter(readStream);
+                        BinaryWriter writer = new BinaryWriter(writeStream);
                         foreach (PropertyInfo property in serializableProperties)
                         {
                             var x = property.GetValue(ListaNagran[i], null);
