@@ -187,9 +187,9 @@ namespace Notatki.View
             // becomes "a #b" with caret 3.
             int miejscenotowania = tbNotatka.SelectionStart;
             string tekst = tbNotatka.Text;
-            string tekstPozadMiejscaNotowania = tekst.Substring(0, tbNotatka.SelectionStart);
-            string tekstPrzedMiejscaNotowania = tekst.Substring(tbNotatka.SelectionStart);
-            tbNotatka.Text = tekstPozadMiejscaNotowania + " #" + tekstPrzedMiejscaNotowania;
+            string tekstPrzedMiejscemNotowania = tekst.Substring(0, tbNotatka.SelectionStart);
+            string tekstZaMiejscemNotowania = tekst.Substring(tbNotatka.SelectionStart);
+            tbNotatka.Text = tekstPrzedMiejscemNotowania + " #" + tekstZaMiejscemNotowania;
             tbNotatka.SelectionStart = miejscenotowania + 2;
             // Tapping the button moves focus to it; refocusing returns typing to the text box.
             tbNotatka.Focus();
