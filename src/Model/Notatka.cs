@@ -20,7 +20,7 @@ namespace Notatki.Model
         private String _tresc = String.Empty;
         private String _nazwa = String.Empty;
         private List<String> _nagraniaAudio = new List<string>();
-        private List<String> _pojedynczeZdjecie = new List<string>();
+        private List<String> _zdjeciaZAparatu = new List<string>();
         private List<String> _tag = new List<string>();
         private DateTime _dataUtworzenia;
 
@@ -94,10 +94,10 @@ namespace Notatki.Model
         }
         public List<String> ZdjeciaZApadatu
         {
-            get { return _pojedynczeZdjecie; }
+            get { return _zdjeciaZAparatu; }
             set 
             { 
-                _pojedynczeZdjecie = value;
+                _zdjeciaZAparatu = value;
                 NotifyPropertyChanged( "ZdjeciaZApadatu" );
             }
         }

@@ -40,10 +40,10 @@ namespace Notatki.ViewModel
             }
         }
 
-        private List<PojedynczeZdjecie> _listaBitMap = new List<PojedynczeZdjecie>();
+        private List<PojedynczeZdjecie> _zdjeciaZAparatu = new List<PojedynczeZdjecie>();
         public List<PojedynczeZdjecie> ZdjeciaZAparatu
         {
-            get { return _listaBitMap; }                        
+            get { return _zdjeciaZAparatu; }                        
         }
         /// <summary>
         /// Write-only property: each assignment adds one photo and refreshes the photo icon and
@@ -53,7 +53,7 @@ namespace Notatki.ViewModel
         {
             set
             {
-                _listaBitMap.Add(value);
+                _zdjeciaZAparatu.Add(value);
                 UaktywnijIkony(1);
             }
         }
@@ -339,7 +339,7 @@ namespace Notatki.ViewModel
 
                 // Photos and recordings are saved first because they set the path lists stored in
                 // the note.
-                if ( _listaBitMap.Count > 0 ) ZapiszZdjecia( ref notatka );
+                if ( _zdjeciaZAparatu.Count > 0 ) ZapiszZdjecia( ref notatka );
                 if ( Nagrania.Count > 0 ) ZapiszNagrania( ref notatka );
 
                 XmlWriterSettings ustawienia = new XmlWriterSettings();
@@ -433,7 +433,7 @@ namespace Notatki.ViewModel
                 using ( IsolatedStorageFile iso = IsolatedStorageFile.GetUserStoreForApplication() )
                 {
                     List<String> lista = new List<String>();
-                    foreach ( PojedynczeZdjecie s in _listaBitMap )
+                    foreach ( PojedynczeZdjecie s in _zdjeciaZAparatu )
                     {
                         if ( s.Zrudlo == "Aparat" )
                         {
