@@ -95,14 +95,12 @@ namespace Notatki.ViewModel
             {
                 List<ImageSource> list = new List<ImageSource>();
 
-                ImageSource img;
                 WriteableBitmap wbmp;
 
                 foreach (PojedynczeZdjecie _zdjecie in ZdjeciaZAparatu)
                 {
                     wbmp = Microsoft.Phone.PictureDecoder.DecodeJpeg(_zdjecie.Zdjecie);                    
-                    img = wbmp as ImageSource;
-                    list.Add(img);
+                    list.Add(wbmp);
                 }
                 return list;
             }

@@ -42,7 +42,6 @@ namespace Notatki.ViewModel
             MediaLibrary _mediaLibrary = new MediaLibrary();
             PictureCollection _lista = _mediaLibrary.Pictures;
 
-            ImageSource img;
             WriteableBitmap wbmp;
 
             // Decodes every picture at full size when constructed, so the cost grows with the size
@@ -53,8 +52,7 @@ namespace Notatki.ViewModel
                 {
                     wbmp = Microsoft.Phone.PictureDecoder.DecodeJpeg( obraz );
                 }
-                img = wbmp as ImageSource;
-                _listaZdjec.Add( img );
+                _listaZdjec.Add( wbmp );
             }            
             NotifyPropertyChanged("Zdjecia");
         }
