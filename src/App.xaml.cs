@@ -143,7 +143,6 @@ namespace Notatki
                                 // it would hit end of file.
                                 if (property.Name == "Nagranie")
                                 {
-                                    info = o as NagranieInfo;
                                     int length = Convert.ToInt32(reader.BaseStream.Length);
 
                                     MemoryStream ms = new MemoryStream(reader.ReadBytes(length));

@@ -441,7 +441,6 @@ namespace Notatki.ViewModel
                             {
                                 case "IsolatedStorage":
                                     if ( !iso.DirectoryExists( "zdjecia" ) ) iso.CreateDirectory( "zdjecia" );
-                                    iso.GetFileNames( "zdjecia\\" );
 
                                     lista.Add( sciezka );
 

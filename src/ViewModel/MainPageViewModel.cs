@@ -362,7 +362,6 @@ namespace Notatki.ViewModel
                                   isoFile.CreateDirectory("zdjecia");
                               }
 
-                              string[] pliki = isoFile.GetFileNames("zdjecia\\");
                               AktualnieWybranaNotatka.ZdjeciaZApadatu.Add(nazwaZdjecia);
                               using (IsolatedStorageFileStream isoStream = isoFile.CreateFile(nazwaZdjecia))
                               {

@@ -179,7 +179,6 @@ namespace Notatki.ViewModel
             foreach (string zrodlo in scierzka)
             {
                 ImageSource obrazek = null;
-                WriteableBitmap zdjecie = null;
                 // Paths starting with "zdjecia" are files in isolated storage; any other value is
                 // treated as a picture name in the media library.
                 if (zrodlo.StartsWith("zdjecia", StringComparison.Ordinal))
@@ -188,9 +187,7 @@ namespace Notatki.ViewModel
                     {
                         using (IsolatedStorageFileStream fileStream = isoFile.OpenFile(@zrodlo, System.IO.FileMode.Open, FileAccess.Read))
                         {
-                            zdjecie = PictureDecoder.DecodeJpeg(fileStream);
-
-                            obrazek = zdjecie;
+                            obrazek = PictureDecoder.DecodeJpeg(fileStream);
                         }
                     }
                 }
@@ -206,9 +203,8 @@ namespace Notatki.ViewModel
                             {
                                 using (Stream strumien = pic.GetImage())
                                 {
-                                    zdjecie = PictureDecoder.DecodeJpeg(strumien);
+                                    obrazek = PictureDecoder.DecodeJpeg(strumien);
                                 }
-                                obrazek = zdjecie;
                                 break;
                             }
                         }
