@@ -152,7 +152,7 @@ namespace Notatki.ViewModel
             {
                 using (IsolatedStorageFile isoFile = IsolatedStorageFile.GetUserStoreForApplication())
                 {
-                    using (IsolatedStorageFileStream fileStream = isoFile.OpenFile(@nagranie, System.IO.FileMode.Open, FileAccess.Read))
+                    using (IsolatedStorageFileStream fileStream = isoFile.OpenFile(nagranie, System.IO.FileMode.Open, FileAccess.Read))
                     {
                         // The whole recording is read into memory so the file can be closed while
                         // playback still uses the data.
@@ -185,7 +185,7 @@ namespace Notatki.ViewModel
                 {
                     using (IsolatedStorageFile isoFile = IsolatedStorageFile.GetUserStoreForApplication())
                     {
-                        using (IsolatedStorageFileStream fileStream = isoFile.OpenFile(@zrodlo, System.IO.FileMode.Open, FileAccess.Read))
+                        using (IsolatedStorageFileStream fileStream = isoFile.OpenFile(zrodlo, System.IO.FileMode.Open, FileAccess.Read))
                         {
                             obrazek = PictureDecoder.DecodeJpeg(fileStream);
                         }
@@ -245,11 +245,11 @@ namespace Notatki.ViewModel
             using (IsolatedStorageFile isoFile = IsolatedStorageFile.GetUserStoreForApplication())
             {
                 string deletePath = "nagrania\\" + ni.Nazwa;
-                if (isoFile.FileExists(@deletePath))
+                if (isoFile.FileExists(deletePath))
                 {
                     // The file is deleted, its path is removed from the note and the note is
                     // saved, all only when the file exists; otherwise the note is left unchanged.
-                    isoFile.DeleteFile(@deletePath);
+                    isoFile.DeleteFile(deletePath);
                     // Usunięcie ścierzki z listy
                     Notatka.NagraniaAudio.Remove(deletePath);
                     ZapiszNotatke();
