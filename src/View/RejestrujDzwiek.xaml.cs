@@ -16,7 +16,7 @@ namespace Notatki.View
         /// True between the start and stop taps of the single record button.
         /// </summary>
         private bool nagrywa = false;
-        private bool _zapisa = false;
+        private bool _zapisac = false;
         /// <summary>
         /// Stays true until the user leaves via Back or the OK menu item, so any other departure,
         /// such as suspension, copies the clips to App.ListaNagran for Application_Deactivated to
@@ -86,7 +86,7 @@ namespace Notatki.View
             {
                 _rejestrator.Stop();
             }
-            if (_zapisa)
+            if (_zapisac)
             {
                 App.ListaNagran = _rejestrator.ListaNagran;
             }
@@ -104,18 +104,18 @@ namespace Notatki.View
             if (MessageBox.Show("Zapisać nagrania?", "Otrzerzenie",
                                         MessageBoxButton.OKCancel) == MessageBoxResult.OK)
             {
-                _zapisa = true;
+                _zapisac = true;
             }
             else
             {
-                _zapisa = false;
+                _zapisac = false;
             }
             _deaktywacja = false;
         }
 
         private void miOK_Click(object sender, EventArgs e)
         {
-            _zapisa = true;
+            _zapisac = true;
             _deaktywacja = false;
             NavigationService.GoBack();
         }
